@@ -116,9 +116,12 @@ public class AdController : MonoBehaviour {
 	public void ShowAdmobInterstitial()
 	{
 		try{
-			// Does nothing when no ad has finished loading yet.
+			// When no ad has finished loading yet, nothing is shown and a booster request is dropped,
+			// so that no later close pays for it.
 			if (interstitialAdMob.IsLoaded()) {
 				interstitialAdMob.Show();
+			} else {
+				fromBooster = false;
 			}
 		}catch { 
 		}

@@ -87,6 +87,20 @@ public class JobTests
         Assert.Equal(3, InitScript.Instance.coins);
     }
 
+    // No ad was ready for the booster: the interstitial that loads later pays nothing on its close.
+    [Theory]
+    [InlineData("facebookOn=false")]
+    [InlineData("FBInterstitial=")]
+    public void BoosterAd_WithNoAdLoaded_LaterInterstitialClosePaysNothing(string setting)
+    {
+        Load(setting, "androidInterstitial=");
+        Assert.DoesNotContain("interstitial shown", Run("booster"));
+        AdController.controller.androidInterstitial = "ca-app-pub-0000000000000000/INTERSTITIAL_AD_UNIT_ID";
+        AdController.controller.loadAdmobInterstitial();
+        Assert.Contains("AdMob interstitial shown", Run("interstitial"));
+        Assert.Equal(0, InitScript.Instance.coins);
+    }
+
     [Fact]
     public void FacebookBanner_IsShownOnLoad_AndHidesTheAdMobBanner()
     {
