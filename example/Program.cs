@@ -8,7 +8,7 @@ public static class Program
 {
     static BoosterAdManager booster;
     static GameObject rocket;
-    /// <summary>The last boost animation, so that a test can see it gone.</summary>
+    /// <summary>The last boost animation or flower, so that a test can see it gone or hidden.</summary>
     public static GameObject animation;
 
     public static void Main(string[] args)
@@ -90,7 +90,7 @@ public static class Program
             case "oldbomb": Animate<RandomColorAnimation>(square, BoostType.Bomb); return;
             case "oldcolor": Animate<RandomColorAnimation>(square, BoostType.Random_color); return;
             case "flower":
-                GameObject flower = new GameObject("Flower");
+                GameObject flower = animation = new GameObject("Flower");
                 flower.AddComponent<ParticleSystem>();
                 flower.AddComponent<SpriteRenderer>();
                 flower.AddComponent<Flower>().StartFly(square.transform.position);

@@ -38,13 +38,14 @@ public class Flower : MonoBehaviour {
         }
         
         List<Item> items = LevelManager.THIS.GetRandomItems(1);
+        item = null;
         foreach (Item item1 in items)
         {
             item = item1;
             pos2 = item.transform.position;
         }
         
-        // Hides the effect and stops when no target has been set.
+        // Hides the effect and stops when no target has been found.
         if (item == null)
         {
             GetComponent<ParticleSystem>().Stop();

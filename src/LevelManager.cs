@@ -72,14 +72,15 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Up to count different random regular pieces that no flower has taken yet.
+    /// Up to count different random regular pieces, not awakened, that no flower has taken yet.
     /// </summary>
     public List<Item> GetRandomItems(int count)
     {
         List<Item> free = new List<Item>();
         foreach (Square square in squares)
         {
-            if (square.item != null && square.item.currentType == ItemType.REGULAR && square.item.nextType == ItemsTypes.NONE)
+            if (square.item != null && square.item.currentType == ItemType.REGULAR && square.item.nextType == ItemsTypes.NONE
+                && !square.item.awaken)
                 free.Add(square.item);
         }
         List<Item> items = new List<Item>();

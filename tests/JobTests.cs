@@ -199,6 +199,28 @@ public class JobTests
     }
 
     [Fact]
+    public void Flower_WhoseTargetAwakensWithNoOtherPieceFree_StopsHidden()
+    {
+        Load();
+        for (int col = 0; col < Level.maxCols; col++)
+            for (int row = 0; row < Level.maxRows; row++)
+                At(col, row).currentType = ItemType.VERTICAL_STRIPED;
+        Item target = At(0, 0);
+        target.currentType = ItemType.REGULAR;
+        Program.Command("flower 3 3");
+        Engine.RunFrame();
+        Assert.NotEqual(ItemsTypes.NONE, target.nextType);
+        target.awaken = true;
+        for (int i = 0; i < 10; i++)
+            Engine.RunFrame();
+        bool shown = Program.animation.GetComponent<SpriteRenderer>().enabled;
+        // Ends a flight that would go on, so that it reaches no later test.
+        UnityEngine.Object.Destroy(Program.animation);
+        Assert.False(shown);
+        Assert.Equal(ItemsTypes.NONE, target.nextType);
+    }
+
+    [Fact]
     public void Rocket_ClearsColumnZeroFromTheBottom_AndStartsAgainWhenEnabled()
     {
         Load();
