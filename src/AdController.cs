@@ -94,6 +94,9 @@ public class AdController : MonoBehaviour {
 
 		try
 		{
+			// The one replaced has closed; destroying it releases it and its handlers.
+			if (interstitialAdMob != null)
+				interstitialAdMob.Destroy();
 			interstitialAdMob = new InterstitialAd(unityID);
 			// Called when an ad request has successfully loaded.
 			this.interstitialAdMob.OnAdLoaded += HandleInterstitialLoaded;

@@ -51,6 +51,10 @@ public class InGameFBAd : MonoBehaviour
         {
             interstitialAd.Dispose();
         }
+        if (rewardinterstitialAd != null)
+        {
+            rewardinterstitialAd.Dispose();
+        }
     }
 
 

@@ -67,6 +67,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         // The viewer closes the ad as soon as it is shown.
         public void Show()
         {
