@@ -57,10 +57,9 @@ public class AdController : MonoBehaviour {
 
 	public void LoadAdmodBanner()
 	{
-		string unityID = androidBanner;
 		try{
 
-				bannerViewAdmob = new BannerView (unityID, AdSize.Banner, AdPosition.Bottom);
+				bannerViewAdmob = new BannerView (androidBanner, AdSize.Banner, AdPosition.Bottom);
 
 	            //Called when an ad request has successfully loaded.
 	            bannerViewAdmob.OnAdLoaded += HandleAdLoaded;
@@ -90,14 +89,12 @@ public class AdController : MonoBehaviour {
 
 	public void loadAdmobInterstitial()
 	{
-		string unityID = androidInterstitial;
-
 		try
 		{
 			// The one replaced has closed; destroying it releases it and its handlers.
 			if (interstitialAdMob != null)
 				interstitialAdMob.Destroy();
-			interstitialAdMob = new InterstitialAd(unityID);
+			interstitialAdMob = new InterstitialAd(androidInterstitial);
 			// Called when an ad request has successfully loaded.
 			this.interstitialAdMob.OnAdLoaded += HandleInterstitialLoaded;
 			// Called when an ad request failed to load.
